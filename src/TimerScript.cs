@@ -139,7 +139,7 @@ public class TimerScript : MonoBehaviour
             totalMinutes++;
             value -= 60;
         }
-        totalSeconds = value;
+        totalSeconds = Mathf.Round(value * 100) / 100;
 
         string totalTimeString;
         if (totalMinutes < 10)
@@ -152,8 +152,6 @@ public class TimerScript : MonoBehaviour
         }
         if (totalSeconds < 10)
         {
-            // Seconds are rounded to hundredths; 9.999 rounds up to 10 but still gets the "0"
-            // prefix, giving "00:010".
             totalTimeString = totalTimeString + ":0" + (Mathf.Round(totalSeconds * 100) / 100);
         }
         else
