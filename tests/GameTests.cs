@@ -181,8 +181,9 @@ public class GameTests
         Assert.Equal(310, Find("Camera").transform.localEulerAngles.x, 0.01);
         Run("mouse 10 0 1");
         Assert.Equal(300, Find("Camera").transform.localEulerAngles.x, 0.01);
-        Run("sens 2", "mouse 1 1 0");
+        Run("sens 2", "mouse 1 1 -1");
         Assert.Equal(52, Find("Player").transform.localEulerAngles.y, 0.01);
+        Assert.Equal(302, Find("Camera").transform.localEulerAngles.x, 0.01);
     }
 
     [Fact]
