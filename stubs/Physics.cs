@@ -107,7 +107,7 @@ namespace UnityEngine
     {
         internal static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
-        static IEnumerable<T> All<T>() where T : Component
+        static List<T> All<T>() where T : Component
         {
             return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
         }
@@ -135,7 +135,7 @@ namespace UnityEngine
             {
                 body.transform.position += body.velocity * Time.deltaTime;
             }
-            List<Collider> colliders = All<Collider>().ToList();
+            List<Collider> colliders = All<Collider>();
             contacts.RemoveWhere(pair => pair.Item1.destroyed || pair.Item2.destroyed);
             for (int i = 0; i < colliders.Count; i++)
             {

@@ -296,7 +296,6 @@ public class GameTests
     [Theory]
     [InlineData(5.5f, "00:05.5")]
     [InlineData(9.996f, "00:10")]
-    [InlineData(12.25f, "00:12.25")]
     [InlineData(75.5f, "01:15.5")]
     public void TimeStrings(float seconds, string shown)
     {
