@@ -95,8 +95,8 @@ public class TimerScript : MonoBehaviour
                     typing = true;
                 }
             }
-            // Clears the whole board. It works only after the run has finished.
-            if (Input.GetKeyDown("`"))
+            // Clears the whole board. It works only after the run has finished, and not while typing.
+            if (Input.GetKeyDown("`") && !typing)
             {
                 ResetScoreBoard();
             }
@@ -133,13 +133,14 @@ public class TimerScript : MonoBehaviour
         float totalMinutes = 0;
         float totalSeconds = 0;
         // Whole minutes are counted by repeated subtraction, so the string keeps going past 99
-        // minutes.
+        // minutes. Rounding to hundredths first lets 59.996 roll over to the next minute.
+        value = Mathf.Round(value * 100) / 100;
         while (value >= 60)
         {
             totalMinutes++;
             value -= 60;
         }
-        totalSeconds = Mathf.Round(value * 100) / 100;
+        totalSeconds = value;
 
         string totalTimeString;
         if (totalMinutes < 10)
