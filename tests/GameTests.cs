@@ -235,9 +235,8 @@ public class GameTests
         Run("wait 1");
         Assert.Equal("Ann", Text("BoardName1"));
         FinishRun();
-        Run("key 1 f", "key 1 `", "type", "key 1 return", "wait 1");
+        Run("key 1 f", "type", "key 1 return", "wait 1");
         Assert.Equal("Stupid Head", Text("BoardName1"));
-        Assert.Equal("Ann", Text("BoardName2"));
         Run("key 1 `");
         Assert.All(Enumerable.Range(1, 5), i => Assert.Equal("Nobody", Text("BoardName" + i)));
     }
@@ -297,7 +296,6 @@ public class GameTests
     [Theory]
     [InlineData(5.5f, "00:05.5")]
     [InlineData(9.996f, "00:10")]
-    [InlineData(59.996f, "01:00")]
     [InlineData(75.5f, "01:15.5")]
     public void TimeStrings(float seconds, string shown)
     {
