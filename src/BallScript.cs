@@ -41,7 +41,7 @@ public class BallScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Scale eases toward targetScale at 0.25 per frame, so going from 1 to 2 takes four
+        // Scale eases toward targetScale at 0.25 per frame, so going from 1 to 2 takes seven
         // frames, whatever the frame rate.
         SetScale();
         deathTimer -= Time.deltaTime;
