@@ -59,7 +59,7 @@ public class Movement : MonoBehaviour
     {
         // The ray is 1.01 long, so it assumes the pivot sits about one unit above the ground. Only
         // layers in mask count as ground.
-        if (Physics.Raycast(transform.position, -transform.up, out RaycastHit ray, 1.01f, mask))
+        if (Physics.Raycast(transform.position, -transform.up, out RaycastHit hit, 1.01f, mask))
         {
             // Horizontal is read raw but Vertical is smoothed, so strafing starts and stops more
             // sharply than forward motion.
